@@ -1,0 +1,12 @@
+using MvvmCross.ViewModels;
+
+namespace PelvoLin.Core.ViewModels
+{
+    public class MainViewModel : MvxViewModel
+    {
+        public MainViewModel()
+        {
+        }
+
+    }
+}
