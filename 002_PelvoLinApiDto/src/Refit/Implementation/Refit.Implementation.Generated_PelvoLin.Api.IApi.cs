@@ -26,7 +26,7 @@ namespace Refit.Implementation
     [global::PelvoLin.ApiRefitInternalGenerated.Preserve]
     [global::System.Reflection.Obfuscation(Exclude = true)]
     [global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
-    internal static class Generated
+    internal static class GeneratedPelvoLin_Api
     {
         /// <inheritdoc />
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

@@ -1,0 +1,6 @@
+namespace PelvoLin.Api.Dto.AbleCard
+{
+    public class AbleCardDto
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace PelvoLin.Api.Dto.Shop
+{
+    public class VendorDto
+    {
+    }
+}
