@@ -2,10 +2,8 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Threading;
-using PelvoLin.Core.Extensions;
 using PelvoLin.Core.Resources;
 using PelvoLin.Core.Services.Interfaces;
-using PelvoLin.Core.SL;
 using MvvmCross.Plugin.Messenger;
 
 namespace PelvoLin.Core.Services

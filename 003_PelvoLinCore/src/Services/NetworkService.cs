@@ -18,9 +18,9 @@ namespace PelvoLin.Core.Services
         private IApi _api;
         private IApi _wpApi; // Api for Wordpress
         private IApi _nicosiaApi;
-        private readonly string _apiBaseUrl = "https://portal.bookings.example/api";
-        private readonly string _wpApiBaseUrl = "https://bookings.example";
-        private readonly string _nicosiaApiBaseUrl = "https://uservices-yodiwo.smartnicosia.eu/sc.cicicom.citizens/api";
+        private readonly string _apiBaseUrl = Environment.GetEnvironmentVariable("PELVOLIN_API_URL") ?? "https://portal.bookings.example/api";
+        private readonly string _wpApiBaseUrl = Environment.GetEnvironmentVariable("PELVOLIN_WP_URL") ?? "https://bookings.example";
+        private readonly string _nicosiaApiBaseUrl = Environment.GetEnvironmentVariable("PELVOLIN_NICOSIA_URL") ?? "https://uservices-yodiwo.smartnicosia.eu/sc.cicicom.citizens/api";
         private Func<Task<string>> _tokenProvider;
         private Func<string, Task<bool>> _unAuthorizationResolver;
 

@@ -1,5 +1,6 @@
 using System.Threading.Tasks;
 using PelvoLin.Core.Enums;
+using PelvoLin.Core.ViewModels.Shared;
 using MvvmCross.Commands;
 using MvvmCross.ViewModels;
 

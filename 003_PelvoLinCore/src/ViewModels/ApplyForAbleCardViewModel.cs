@@ -1,7 +1,6 @@
 using System.IO;
 using System.Threading.Tasks;
 using PelvoLin.Core.Resources;
-using PelvoLin.Core.Services.Extensions;
 using PelvoLin.Core.ViewModels.Common;
 using PelvoLin.Core.ViewModels.Shared;
 using MvvmCross.Commands;

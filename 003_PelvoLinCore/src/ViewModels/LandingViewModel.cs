@@ -307,7 +307,7 @@ namespace PelvoLin.Core.ViewModels
                 {
                     await Navigation.Navigate<RegisterViewModel, SocialMediaModel>(model);
                 }
-                else if (result.Result == RegistrationStatus.RegisteredToSocialMedia)
+                else if (result.Result == RegistrationStatus.RegisteredAsSocialMedia)
                 {
                     var resultLogin = await TryDataProcessing(x =>
                         x.Login(model.Email ?? "", model.Id, socialMedia, model.Id));

@@ -9,7 +9,6 @@ using PelvoLin.Api.Dto.Facilities;
 using PelvoLin.Api.Dto.Map;
 using PelvoLin.Core.Assets;
 using PelvoLin.Core.Data.Models;
-using PelvoLin.Core.Data.Models.Parking;
 using PelvoLin.Core.Helpers;
 using PelvoLin.Core.Resources;
 using PelvoLin.Core.ViewModels.Common;
@@ -482,9 +481,9 @@ namespace PelvoLin.Core.ViewModels
             FocusedCommand = new MvxCommand(HandleFocusPin);
             RefreshCurrentInfoWindowDetails = new MvxCommand(HandleRefreshCurrentInfoWindowDetails);
             GoShowMapLayers = new MvxCommand(HandleShowMapLayers);
-            SelectDefaultMapType = new MvxCommand(() => GoSelectMapType(MapType.Satellite));
+            SelectDefaultMapType = new MvxCommand(() => GoSelectMapType(MapType.Street));
             SelectTerrainMapType = new MvxCommand(() => GoSelectMapType(MapType.Terrain));
-            SelectSatelliteMapType = new MvxCommand(() => GoSelectMapType(MapType.Street));
+            SelectSatelliteMapType = new MvxCommand(() => GoSelectMapType(MapType.Satellite));
             GoToCurrentLocation = new MvxCommand(MoveToCurrentlocation);
             CloseBanner = new MvxCommand(() => ShowBanner = false);
             LoadPins(true);
@@ -712,7 +711,7 @@ namespace PelvoLin.Core.ViewModels
 
         private async Task<IEnumerable<CommonSelectableListItemViewModel>> LoadCategories()
         {
-            var result = await TryDataProcessing(x => x.GetShopCategories(), true, null, false, isSpecialProcessing: true);
+            var result = await TryDataProcessing(x => x.GetShopCategories(), true, null, false, addFakeDelay: true);
             if (result.Succeeded)
             {
                 var list = result.Result.Select(x => new CommonSelectableListItemViewModel()
@@ -748,7 +747,7 @@ namespace PelvoLin.Core.ViewModels
 
         private async Task<IEnumerable<CommonSelectableListItemViewModel>> LoadFacilities()
         {
-            var result = await TryDataProcessing(x => x.GetFacilities(), true, null, false, isSpecialProcessing: true);
+            var result = await TryDataProcessing(x => x.GetFacilities(), true, null, false, addFakeDelay: true);
             if (result.Succeeded)
             {
                 var list = result.Result.Select(x => new CommonSelectableListItemViewModel()

@@ -2,7 +2,6 @@ using System;
 using PelvoLin.Core.Data.Models;
 using PelvoLin.Core.Resources;
 using PelvoLin.Core.Services.Interfaces;
-using PelvoLin.Core.Settings;
 using PelvoLin.Core.ViewModels.Common;
 using PelvoLin.Core.ViewModels.Shared;
 using MvvmCross.Commands;

@@ -213,7 +213,7 @@ namespace PelvoLin.Core.ViewModels
         async void HandleOpenGoogleMaps()
         {
             logFirebaseEvent(FirebaseEventStatus.FirebaseEventTypes.pressdDirectionsButton);
-            CommonHelpers.OpenMap(lat: CurrentShopDetails.Lat, lon: CurrentShopDetails.Long, shopTitle: CurrentShopDetails.Title);
+            CommonHelpers.OpenMap(lat: CurrentShopDetails.Lat, lng: CurrentShopDetails.Long, title: CurrentShopDetails.Title);
         }
 
         /// <summary>
@@ -249,7 +249,7 @@ namespace PelvoLin.Core.ViewModels
             }
             else
             {
-                var getShopResult = await TryDataProcessing(async x => await x.GetShopFullDetails(parameter.ShopId), true, showProgress: true);
+                var getShopResult = await TryDataProcessing(async x => await x.GetShopFullDetails(parameter.ShopId), true, showLoading: true);
 
                 // On failure the empty initial details stay in place.
                 if (getShopResult.Succeeded)

@@ -147,7 +147,7 @@ namespace PelvoLin.UI.Pages.Controllers
             try
             {
                 var firebaseAnalyticsService = MvvmCross.Mvx.IoCProvider.Resolve<IFirebaseAnalyticsService>();
-                firebaseAnalyticsService.LogEvent(convertEnumToString(FirebaseEventTypes.BannerButtonUsed));
+                firebaseAnalyticsService.LogEvent(convertEnumToString(FirebaseEventTypes.adBannerClick));
                 // The URL is read from whichever list is current, so after pinning it is the
                 // pinned sponsor's page.
                 await Browser.OpenAsync(Banners[_currentBannerIndex].RedirectionUrl, BrowserLaunchMode.SystemPreferred);

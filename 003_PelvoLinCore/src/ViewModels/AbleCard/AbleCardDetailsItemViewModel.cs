@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using PelvoLin.Core.ViewModels.Offer;
 using PropertyChanged;
 
 namespace PelvoLin.Core.ViewModels.AbleCard

@@ -1,5 +1,4 @@
 using System;
-using PelvoLin.Core.ViewModels.Offer;
 using PropertyChanged;
 using Xamarin.Essentials;
 

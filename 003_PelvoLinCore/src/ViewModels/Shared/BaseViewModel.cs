@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Net;
 using System.Threading.Tasks;
 using PelvoLin.Api.Models;
-using PelvoLin.Core.Data.ApiClient.Models;
 using PelvoLin.Core.Data.Models;
 using PelvoLin.Core.Enums;
 using PelvoLin.Core.Services;

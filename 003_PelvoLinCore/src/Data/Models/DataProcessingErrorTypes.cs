@@ -1,0 +1,7 @@
+namespace PelvoLin.Core.Data.Models
+{
+    public enum DataProcessingErrorTypes
+    {
+        None
+    }
+}

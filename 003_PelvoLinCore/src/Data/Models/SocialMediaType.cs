@@ -1,0 +1,11 @@
+namespace PelvoLin.Core.Data.Models
+{
+    public enum SocialMediaType
+    {
+        None,
+        Normal,
+        Facebook,
+        Google,
+        Apple
+    }
+}

@@ -1,0 +1,9 @@
+namespace PelvoLin.Core.Enums
+{
+    public enum PinTypeEnum
+    {
+        DorvaTec,
+        BuyWay,
+        ParkingSensor
+    }
+}

@@ -1,0 +1,10 @@
+namespace PelvoLin.Core.Persistence
+{
+    public enum PersistenceKeys
+    {
+        UserIdentity,
+        Language,
+        AppContent,
+        SetLocalShopPinsLastUpdated
+    }
+}

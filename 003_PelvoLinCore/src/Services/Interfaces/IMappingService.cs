@@ -1,0 +1,6 @@
+namespace PelvoLin.Core.Services.Interfaces
+{
+    public interface IMappingService
+    {
+    }
+}
