@@ -16,7 +16,7 @@ namespace PelvoLin.Tests
         /// A fresh container with Core's registrations, as each app start makes one; the data
         /// folder stays unless a new one is asked for.
         /// </summary>
-        static string StartCore(string dataHome = null)
+        internal static string StartCore(string dataHome = null)
         {
             dataHome ??= Directory.CreateTempSubdirectory("pelvolin").FullName;
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
