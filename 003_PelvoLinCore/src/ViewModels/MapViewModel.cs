@@ -481,9 +481,9 @@ namespace PelvoLin.Core.ViewModels
             FocusedCommand = new MvxCommand(HandleFocusPin);
             RefreshCurrentInfoWindowDetails = new MvxCommand(HandleRefreshCurrentInfoWindowDetails);
             GoShowMapLayers = new MvxCommand(HandleShowMapLayers);
-            SelectDefaultMapType = new MvxCommand(() => GoSelectMapType(MapType.Street));
+            SelectDefaultMapType = new MvxCommand(() => GoSelectMapType(MapType.Satellite));
             SelectTerrainMapType = new MvxCommand(() => GoSelectMapType(MapType.Terrain));
-            SelectSatelliteMapType = new MvxCommand(() => GoSelectMapType(MapType.Satellite));
+            SelectSatelliteMapType = new MvxCommand(() => GoSelectMapType(MapType.Street));
             GoToCurrentLocation = new MvxCommand(MoveToCurrentlocation);
             CloseBanner = new MvxCommand(() => ShowBanner = false);
             LoadPins(true);

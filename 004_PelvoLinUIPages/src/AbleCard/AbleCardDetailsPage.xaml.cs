@@ -8,6 +8,27 @@ namespace PelvoLin.UI.Pages.AbleCard
 {
     public partial class AbleCardDetailsPage : MvxContentPage<AbleCardDetailsViewModel>
     {
+        public AbleCardDetailsPage()
+        {
+            InitializeComponent();
+        }
+
+        // The three item templates are the committed template classes in AbleCardDetailsPage.xaml.g.cs.
+        private object LoadParticipantTemplate()
+        {
+            return new CardItemTemplate { root = this, parentValues = new object[] { this } }.LoadDataTemplate();
+        }
+
+        private object LoadCityTemplate()
+        {
+            return new FilterItemTemplate { root = this, parentValues = new object[] { this } }.LoadDataTemplate();
+        }
+
+        private object LoadCategoryTemplate()
+        {
+            return new ExpandedFilterItemTemplate { root = this, parentValues = new object[] { this } }.LoadDataTemplate();
+        }
+
         /// <summary>
         /// Builds the page in code instead of XAML; the navigation bar uses a custom title view
         /// with its own back arrow in place of the system one.

@@ -1,4 +1,3 @@
-using PelvoLin.Core.Extensions;
 using PelvoLin.Core.Resources;
 using PelvoLin.Core.ViewModels;
 using PelvoLin.Core.ViewModels.Common;

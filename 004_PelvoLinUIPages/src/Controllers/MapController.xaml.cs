@@ -1,4 +1,3 @@
-using PelvoLin.Core.ViewModels.Base;
 using PelvoLin.Core.ViewModels.Map;
 using Acr.UserDialogs;
 using System;

@@ -10,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace PelvoLin.UI.Pages.Shop
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ShopDetailsPage : MvxContentPage<ShopDetailsViewModel>
     {
         private void __InitComponentRuntime()

@@ -71,6 +71,8 @@ namespace PelvoLin.UI.Pages.Shop
 
                 return locationImage;
             });
+
+            BindableLayout.SetItemTemplate(timeTableList, CreateOpeningHoursTemplate());
         }
     }
 }

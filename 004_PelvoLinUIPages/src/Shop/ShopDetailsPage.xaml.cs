@@ -9,13 +9,6 @@ namespace PelvoLin.UI.Pages.Shop
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ShopDetailsPage : MvxContentPage<ShopDetailsViewModel>
     {
-        /// <summary>
-        /// Page type is bound to ShopDetailsViewModel through the MvvmCross generic base.
-        /// </summary>
-        public ShopDetailsPage()
-        {
-            // Builds the controls declared in the page's compiled XAML markup.
-            InitializeComponent();
-        }
+        // The constructor is in ShopDetailsPage.3: it loads the XAML, then sets the list templates.
     }
 }

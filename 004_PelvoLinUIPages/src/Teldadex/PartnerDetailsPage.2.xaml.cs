@@ -10,7 +10,6 @@ namespace PelvoLin.UI.Pages.Teldadex
     /// <summary>
 	/// Страница подробной интормации о партнере.
 	/// </summary>
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PartnerDetailsPage : MvxContentPage<PartnerDetailsViewModel>
 	{
 		#region Constructor
@@ -216,7 +215,7 @@ namespace PelvoLin.UI.Pages.Teldadex
                 Style = GetResource<Style>("SkeletonStyle"),
             };
             website.SetBinding(Label.TextProperty, "CurrentPartner.Website");
-            website.SetBinding(VisualElement.IsVisibleProperty, "HasWebsite");
+            website.SetBinding(VisualElement.IsVisibleProperty, "CurrentPartner.HasWebsite");
 
             var websiteTap = new TapGestureRecognizer();
             websiteTap.SetBinding(TapGestureRecognizer.CommandProperty, "OpenWebsite");

@@ -7,9 +7,34 @@ using Xamarin.Forms.Xaml;
 
 namespace PelvoLin.UI.Pages.Teldadex
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PartnerDetailsPage : MvxContentPage<PartnerDetailsViewModel>
     {
+        private IndicatorView indicatorView;
+
+        // The layout in PartnerDetailsPage.2 loads its two item templates through these classes;
+        // each one builds its item with the factory below.
+        private sealed class TimeTableItemTemplate
+        {
+            internal object[] parentValues;
+            internal PartnerDetailsPage root;
+
+            internal object LoadDataTemplate()
+            {
+                return root.CreateOpeningHoursTemplate().CreateContent();
+            }
+        }
+
+        private sealed class GalleryItemTemplate
+        {
+            internal object[] parentValues;
+            internal PartnerDetailsPage root;
+
+            internal object LoadDataTemplate()
+            {
+                return root.CreateGalleryImageTemplate().CreateContent();
+            }
+        }
+
         private DataTemplate CreateOpeningHoursTemplate()
         {
             // The factory runs once per item, so every row gets its own label and spans.

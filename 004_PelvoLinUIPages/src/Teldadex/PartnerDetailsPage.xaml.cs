@@ -9,14 +9,6 @@ namespace PelvoLin.UI.Pages.Teldadex
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PartnerDetailsPage : MvxContentPage<PartnerDetailsViewModel>
     {
-        /// <summary>
-        /// Binds this page to PartnerDetailsViewModel through MvxContentPage, which supplies the
-        /// partner data.
-        /// </summary>
-        public PartnerDetailsPage()
-        {
-            // Loads the compiled markup layout; named elements are null until this runs.
-            InitializeComponent();
-        }
+        // The constructor is in PartnerDetailsPage.2: it builds the layout in code, then the title bar.
     }
 }

@@ -1,5 +1,6 @@
 using PelvoLin.Core.ViewModels;
 using MvvmCross.Forms.Views;
+using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace PelvoLin.UI.Pages.Dashboard.Tabs
@@ -7,6 +8,9 @@ namespace PelvoLin.UI.Pages.Dashboard.Tabs
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AbleCardPage : MvxContentView<AbleCardViewModel>
     {
+        // The card frame of the layout built in AbleCardPage.xaml.g.cs.
+        private Frame CardFrame;
+
         /// <summary>
         /// View for AbleCardViewModel; MvvmCross binds the view model, the constructor only builds
         /// layout.

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace PelvoLin.UI.Pages.Dashboard.Tabs
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MapPage : MvxContentView<MapViewModel>
     {
         private Xamarin.Forms.Label Icon;

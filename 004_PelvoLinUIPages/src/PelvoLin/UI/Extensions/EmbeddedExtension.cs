@@ -74,4 +74,13 @@ namespace PelvoLin.UI.Extensions
             return new Uri("resource://PelvoLin.UI." + resourceId);
         }
     }
+
+    public static class EmbeddedResourceExtensions
+    {
+        // "logo_blue.svg".LocalResourceUri() gives the same uri as EmbeddedHelper.LocalResourceUri.
+        public static Uri LocalResourceUri(this string source)
+        {
+            return EmbeddedHelper.LocalResourceUri(source);
+        }
+    }
 }
