@@ -1,0 +1,47 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+
+namespace PelvoLin.Tests
+{
+    /// <summary>
+    /// Starts the app in the phone host against one server replacement for the whole test run.
+    /// </summary>
+    static class TestPhone
+    {
+        static readonly Lazy<string> ServerUrl = new Lazy<string>(() =>
+        {
+            Environment.SetEnvironmentVariable("PELVOLIN_TOKEN_SECONDS", "3600");
+            return PelvoLinServer.Server.Start(0).Urls.First();
+        });
+
+        public static string DataHome { get; private set; }
+
+        /// <summary>
+        /// A new phone (empty data folder), or with keepData a restart of the app on the same one.
+        /// </summary>
+        public static Task<PhoneHost.Phone> Start(bool keepData = false)
+        {
+            var url = ServerUrl.Value;
+            Environment.SetEnvironmentVariable("PELVOLIN_API_URL", url + "/api");
+            Environment.SetEnvironmentVariable("PELVOLIN_WP_URL", url);
+            Environment.SetEnvironmentVariable("PELVOLIN_NICOSIA_URL", url + "/nicosia");
+            if (!keepData)
+                DataHome = Directory.CreateTempSubdirectory("pelvolin").FullName;
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataHome);
+            return PhoneHost.Phone.Start();
+        }
+
+        /// <summary>
+        /// Runs the commands in order and returns the output of the last.
+        /// </summary>
+        public static async Task<string> Run(this PhoneHost.Phone phone, params string[] commands)
+        {
+            string output = null;
+            foreach (var command in commands)
+                output = await phone.Do(command);
+            return output;
+        }
+    }
+}
