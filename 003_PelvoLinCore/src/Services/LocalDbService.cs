@@ -96,9 +96,7 @@ namespace PelvoLin.Core.Services
         public async Task DeleteAllNicosiaParkings()
         {
             var allShops = await _database.Table<ShopPinEntity>().ToListAsync();
-            // ForEach with an async lambda does not await the deletes. This method can return
-            // before the rows are gone.
-            allShops.Where(x => x.IsSensorParking).ToList().ForEach(async x => await _database.DeleteAsync(x));
+            await Task.WhenAll(allShops.Where(x => x.IsSensorParking).Select(x => _database.DeleteAsync(x)));
         }
 
         /// <summary>

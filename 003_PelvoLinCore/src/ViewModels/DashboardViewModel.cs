@@ -26,7 +26,7 @@ namespace PelvoLin.Core.ViewModels
 			}
 		}
 
-		private MapViewModel mapViewModel = new MapViewModel();
+		private MapViewModel mapViewModel;
 		public MapViewModel MapViewModel
 		{
 			get => mapViewModel;
