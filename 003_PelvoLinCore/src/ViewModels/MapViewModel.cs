@@ -478,7 +478,7 @@ namespace PelvoLin.Core.ViewModels
             ShowInfoWindow = new MvxCommand<string>(HandleInfoWindowVisibility);
             GoOpenGoogleMaps = new MvxCommand(HandleOpenGoogleMaps);
             GoOpenDetails = new MvxCommand(HandleOpenDetails);
-            FocusedCommand = new MvxCommand(HandleFocusPin);
+            FocusedCommand = new MvxCommand<bool>(focused => { if (focused) HandleFocusPin(); });
             RefreshCurrentInfoWindowDetails = new MvxCommand(HandleRefreshCurrentInfoWindowDetails);
             GoShowMapLayers = new MvxCommand(HandleShowMapLayers);
             SelectDefaultMapType = new MvxCommand(() => GoSelectMapType(MapType.Satellite));
@@ -512,7 +512,7 @@ namespace PelvoLin.Core.ViewModels
         {
             var facilitiesIds = Facilities?.Where(x => x.Id > 0 && x.IsSelected).Select(x => x.Id);
             var categoryIds = Categories?.Where(x => x.Id > 0 && x.IsSelected).Select(x => x.Id);
-            var param = new AutoCompleteParamPassing(facilitiesIds, categoryIds, Keyword);
+            var param = new AutoCompleteParamPassing(categoryIds, facilitiesIds, Keyword);
 
             // A null result leaves the current pins, keyword and selection as they are.
             var result = await Navigation.Navigate<AutoCompleteSelectableViewModel, AutoCompleteParamPassing, AutoCompleteResultPassing>(param);
