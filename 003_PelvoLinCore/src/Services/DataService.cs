@@ -351,6 +351,7 @@ namespace PelvoLin.Core.Services
                     Latitude = x.Latitude,
                     Longitude = x.Longitude,
                     PinImage = x.PinImage,
+                    CategoryImage = x.CategoryImage,
                     UpdateAt = x.UpdatedAt,
                     IsBuyway = x.BuyWayShop
                 }));
@@ -367,6 +368,7 @@ namespace PelvoLin.Core.Services
                         Latitude = x.Latitude,
                         Longitude = x.Longitude,
                         PinImage = x.PinImage,
+                        CategoryImage = x.CategoryImage,
                         UpdateAt = x.UpdatedAt,
                         IsBuyway = x.BuyWayShop
                 }));
