@@ -64,6 +64,8 @@ namespace PhoneHost
                     targets.Add((e, e is InputView ? Screen.Field((View)e) : Screen.Text(Screen.Caption((View)e))));
                 if (e is TextCell tc)
                     targets.Add((e, tc.Text));
+                if (e is View iv && Screen.ImageText(iv) is string image)
+                    targets.Add((e, image));
             }
             // Something that reacts wins over a plain text showing the same words (a page title and its button, say).
             var target = Find(targets.Where(t => !(t.e is Label) || Reactor(t.e) != null), t => t.text, text).e ?? Find(targets, t => t.text, text).e;

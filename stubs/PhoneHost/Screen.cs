@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -98,8 +99,31 @@ namespace PhoneHost
                     return "(web) " + (page.Length > 300 ? page.Substring(0, 300) + "..." : page);
                 case TextCell tc:
                     return string.IsNullOrEmpty(tc.Detail) ? tc.Text : tc.Text + " | " + tc.Detail;
+                case BoxView box when box.WidthRequest > 2 && box.HeightRequest > 2 && box.BackgroundColor.A > 0:
+                    return $"(box {ColorName(box.BackgroundColor)})";
+                case View v when ImageText(v) is string image:
+                    return image + (markTaps ? " (tap)" : "");
             }
             return null;
+        }
+
+        // A coloured shape (not a line): its colour's name, e.g. "Green", else its hex code.
+        static string ColorName(Color c) => typeof(Color).GetFields(BindingFlags.Public | BindingFlags.Static)
+            .Where(f => f.FieldType == typeof(Color) && (Color)f.GetValue(null) == c).Select(f => f.Name).FirstOrDefault() ?? c.ToHex();
+
+        // An image that reacts to a tap, by its file name, e.g. "(image logo.png)"; null for any other view.
+        public static string ImageText(View v)
+        {
+            if (!v.GestureRecognizers.OfType<TapGestureRecognizer>().Any())
+                return null;
+            var source = v is Xamarin.Forms.Image i ? i.Source : v is FFImageLoading.Forms.CachedImage ci ? ci.Source : null;
+            var name = source is FileImageSource f ? f.File : source is UriImageSource u ? u.Uri.ToString()
+                : source is FFImageLoading.Forms.EmbeddedResourceImageSource r ? r.Uri.OriginalString : null;
+            if (name == null)
+                return null;
+            var extension = System.IO.Path.GetExtension(name);
+            name = name.Substring(0, name.Length - extension.Length);
+            return "(image " + name.Substring(name.LastIndexOfAny(new[] { '.', '/' }) + 1) + extension + ")";
         }
 
         // What an element shows, with icon-font glyphs named after their resource key, e.g. "{Close}".
@@ -196,10 +220,26 @@ namespace PhoneHost
                         yield return x;
                 yield break;
             }
+            if (e is Grid grid && !withHidden)
+                children = Uncovered(grid, children.ToList());
             foreach (var child in children.ToList())
                 foreach (var x in Walk(child, item, withHidden))
                     yield return x;
         }
+
+        // A grid's children without those drawn under a later one that covers the whole grid with an opaque background.
+        static IEnumerable<Element> Uncovered(Grid grid, List<Element> children)
+        {
+            for (int i = children.Count - 1; i > 0; i--)
+                if (children[i] is View v && Grid.GetRow(v) == 0 && Grid.GetColumn(v) == 0 && Grid.GetRowSpan(v) >= grid.RowDefinitions.Count
+                    && Grid.GetColumnSpan(v) >= grid.ColumnDefinitions.Count && Opaque(v))
+                    return children.Skip(i);
+            return children;
+        }
+
+        // Whether a view fills its place with an opaque background, its own or that of a child filling it.
+        static bool Opaque(View v) => v.IsVisible && v.Opacity >= 1 && v.HorizontalOptions.Alignment == LayoutAlignment.Fill
+            && v.VerticalOptions.Alignment == LayoutAlignment.Fill && (v.BackgroundColor.A >= 1 || ((IElementController)v).LogicalChildren.OfType<View>().Any(Opaque));
 
         // Do what a CollectionView/CarouselView renderer does: one view per item from ItemTemplate (made again when the items change).
         public static IReadOnlyList<View> Items(ItemsView view)
