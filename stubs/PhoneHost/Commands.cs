@@ -38,13 +38,15 @@ namespace PhoneHost
             return Extra.TryGetValue(verb, out var act) ? act(rest) : $"unknown command \"{verb}\"";
         }
 
-        // The best match for `wanted`: exact text first, then one starting with it, then one containing it (case-insensitive).
+        // The best match for `wanted`: the same text in the same case first, then exact text, then one starting with it, then one
+        // containing it (case-insensitive).
         public static T Find<T>(IEnumerable<T> items, Func<T, string> text, string wanted)
         {
-            string Norm(string s) => string.Join(" ", (s ?? "").Replace("{", "").Replace("}", "").Split(' ', StringSplitOptions.RemoveEmptyEntries)).ToLowerInvariant();
+            string Norm(string s) => string.Join(" ", (s ?? "").Replace("{", "").Replace("}", "").Split(' ', StringSplitOptions.RemoveEmptyEntries));
             var w = Norm(wanted);
             var list = items.Select(i => (i, t: Norm(text(i)))).Where(x => x.t != "").ToList();
-            foreach (var tier in new Func<string, bool>[] { t => t == w, t => t.StartsWith(w), t => t.Contains(w) })
+            foreach (var tier in new Func<string, bool>[] { t => t == w, t => t.ToLowerInvariant() == w.ToLowerInvariant(),
+                t => t.ToLowerInvariant().StartsWith(w.ToLowerInvariant()), t => t.ToLowerInvariant().Contains(w.ToLowerInvariant()) })
                 foreach (var x in list)
                     if (w != "" && tier(x.t))
                         return x.i;
