@@ -56,9 +56,8 @@ namespace PelvoLin.Core.Services
                 // IsBuyway pass.
                 var onlyBuywayExpr = onlyBuyway ? onlyBuyway == entity.IsBuyway : true;
                 var isCategoryEqual = applyCategoryFilter ? categories.Any(x => x == entity.CategoryId): true;
-                // This is a substring match on the Facilities text. For example, facility 1 also
-                // matches a string containing "12".
-                var isFacilitiesEqual = applyFacilityFilter ? facilities.Any(x => entity.Facilities.Contains(x.ToString(), StringComparison.OrdinalIgnoreCase)) : true;
+                // Facilities is a comma-separated id list such as "1,12"; an id matches a whole entry.
+                var isFacilitiesEqual = applyFacilityFilter ? facilities.Any(x => entity.Facilities.Split(',').Contains(x.ToString())) : true;
                 if (isCategoryEqual && isFacilitiesEqual && onlyBuywayExpr && _keywordSearch(entity, searchText))
                 {
                     filteredEntities.Add(entity);
