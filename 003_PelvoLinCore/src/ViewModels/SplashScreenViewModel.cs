@@ -19,8 +19,8 @@ namespace PelvoLin.Core.ViewModels
         {
             base.ViewAppeared();
             await Task.Delay(2000);
-            await _startup.ProcessStartup();
             await TryDataProcessing(x => x.GetAppContent(), true, null, false);
+            await _startup.ProcessStartup();
         }
     }
 }
