@@ -13,8 +13,13 @@ namespace PelvoLin.Tests
         static readonly Lazy<string> ServerUrl = new Lazy<string>(() =>
         {
             Environment.SetEnvironmentVariable("PELVOLIN_TOKEN_SECONDS", "3600");
-            return PelvoLinServer.Server.Start(0).Urls.First();
+            var app = PelvoLinServer.Server.Start(0);
+            Data = (PelvoLinServer.ServerData)app.Services.GetService(typeof(PelvoLinServer.ServerData));
+            return app.Urls.First();
         });
+
+        // The shared server's data (users, shops, reports ...), once a phone has started.
+        public static PelvoLinServer.ServerData Data { get; private set; }
 
         public static string DataHome { get; private set; }
 
