@@ -39,9 +39,9 @@ namespace PelvoLin.Core.Services
         
         public void Clear()
         {
-            // This removes only the stored value. The cached field is not reset, so the getter can
-            // still return the last identity it read.
+            // Removes the stored value and the cached one, so the getter returns null until the next sign-in.
             _persistence.ClearValue(PersistenceKeys.UserIdentity);        
+            _identity = null;
         }
 
         public void SetIdentity(Identity identity)
