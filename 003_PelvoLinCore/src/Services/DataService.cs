@@ -93,12 +93,13 @@ namespace PelvoLin.Core.Services
             {
                 var identityModel = new Identity
                 {
+                    IsSocialMedia = !string.IsNullOrWhiteSpace(socialMedia) && socialMedia != "normal",
                     Token = result?.Data.AccessToken,
-                    RefreshToken = result?.Data.RefreshToken
+                    RefreshToken = result?.Data.RefreshToken,
+                    SelectedLanguage = _culture.GetCurrentCulture()
                 };
 
-                // Unlike Login, the identity stored here carries only the tokens: no social flag
-                // and no language.
+                // As in Login: the social flag (an e-mail sign-up is sent as "normal") and the language.
                 _identity.SetIdentity(identityModel);
                 succeeded = result?.Data is not null && string.IsNullOrWhiteSpace(result?.ErrorMessage);
             }
