@@ -158,7 +158,7 @@ namespace PelvoLin.Core.ViewModels
                     {
                         Device.BeginInvokeOnMainThread(() =>
                         {
-                            UserDialog.Alert(Res.AuthenticationErrorAlertTitle, Res.AuthenticationErrorAlertMessage);
+                            UserDialog.Alert(Res.AuthenticationErrorAlertMessage, Res.AuthenticationErrorAlertTitle);
                         });
                     }
                 });
@@ -273,7 +273,7 @@ namespace PelvoLin.Core.ViewModels
             var result = await MediaAuth.GoogleLogin();
             if (result != null)
             {
-                await UserDialog.AlertAsync(Res.ContactUsErrorTitle, result.Message);
+                await UserDialog.AlertAsync(result.Message, Res.ContactUsErrorTitle);
             }
         }
 
@@ -335,7 +335,7 @@ namespace PelvoLin.Core.ViewModels
         public override void ViewDisappearing()
         {
             base.ViewDisappearing();
-            MessagingCenter.Unsubscribe<Application, string>(this, "FacebookLogin");
+            MessagingCenter.Unsubscribe<Application, SocialMediaModel>(this, "FacebookLogin");
         }
     }
 }
