@@ -196,7 +196,7 @@ namespace PelvoLin.Core.ViewModels
 		{
 			// A null result leaves the status as it was, so a failed call keeps the previous view.
 			var result = await TryDataProcessing(x => x.GetUserDetails(), true, null, true);
-			if(result != null)
+			if(result?.Result != null)
 			{
 				var user = result.Result;
 				// Role is checked first: a Subscriber counts as holding the card even if Approved
