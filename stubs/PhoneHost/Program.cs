@@ -173,6 +173,15 @@ namespace PhoneHost
             };
             Commands.Extra["location"] = SetLocation;
             Commands.Extra["account"] = SetAccount;
+            Commands.Extra["refresh"] = _ =>
+            {
+                // Pull to refresh: the RefreshView starts refreshing, which runs its command.
+                var view = PhoneHost.Screen.Visible().Select(x => x.e).OfType<RefreshView>().FirstOrDefault();
+                if (view == null)
+                    return "nothing on screen pulls to refresh";
+                view.IsRefreshing = true;
+                return null;
+            };
         }
 
         // A pin is known by its label; the app leaves labels empty, so else by its tag (the place's id), e.g. "#12".
