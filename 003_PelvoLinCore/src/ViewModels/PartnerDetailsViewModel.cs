@@ -79,6 +79,7 @@ namespace PelvoLin.Core.ViewModels
                 CurrentPartner.Phone = result.Phone;
                 CurrentPartner.Image = result.Image;
                 CurrentPartner.TimeTable = getTimeTable(result.TimeTable);
+                CurrentPartner.HasTimeTable = CurrentPartner.TimeTable != null;
                 CurrentPartner.HasImages = result.Gallery.Any();
                 CurrentPartner.Gallery = result.Gallery.Select(x => x.GalleryPhoto).ToList();
             }
