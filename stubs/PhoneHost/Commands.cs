@@ -38,10 +38,14 @@ namespace PhoneHost
             return Extra.TryGetValue(verb, out var act) ? act(rest) : $"unknown command \"{verb}\"";
         }
 
-        // The best match for `wanted`: exact text first, then one starting with it, then one containing it (case-insensitive).
+        // The best match for `wanted`: exact text (same case first), then one starting with it, then one containing it (case-insensitive).
         public static T Find<T>(IEnumerable<T> items, Func<T, string> text, string wanted)
         {
-            string Norm(string s) => string.Join(" ", (s ?? "").Replace("{", "").Replace("}", "").Split(' ', StringSplitOptions.RemoveEmptyEntries)).ToLowerInvariant();
+            string Plain(string s) => string.Join(" ", (s ?? "").Replace("{", "").Replace("}", "").Split(' ', StringSplitOptions.RemoveEmptyEntries));
+            string Norm(string s) => Plain(s).ToLowerInvariant();
+            foreach (var i in items)
+                if (Plain(wanted) != "" && Plain(text(i)) == Plain(wanted))
+                    return i;
             var w = Norm(wanted);
             var list = items.Select(i => (i, t: Norm(text(i)))).Where(x => x.t != "").ToList();
             foreach (var tier in new Func<string, bool>[] { t => t == w, t => t.StartsWith(w), t => t.Contains(w) })
