@@ -1,6 +1,4 @@
 using System;
-using System.Net.Http;
-using System.Text;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -11,15 +9,6 @@ namespace PelvoLin.Tests
     {
         static string[] LogIn(string email = "card.holder@example.com", string password = "cardholder1") =>
             new[] { "tap Log in with email", "type Email " + email, "type Password " + password, "tap Log in" };
-
-        // The server's answer to a call on its main API (registering a user to start from, or checking a sign-in).
-        static async Task<string> Api(string route, string email, string password)
-        {
-            using var http = new HttpClient();
-            var json = $"{{\"name\":\"Test\",\"surname\":\"User\",\"email\":\"{email}\",\"password\":\"{password}\",\"confirm_password\":\"{password}\"}}";
-            var response = await http.PostAsync(Environment.GetEnvironmentVariable("PELVOLIN_API_URL") + route, new StringContent(json, Encoding.UTF8, "application/json"));
-            return await response.Content.ReadAsStringAsync();
-        }
 
         [Fact]
         public async Task J1_LanguageChangesFromLandingAndFromSettingsAndASignedInChoiceSurvivesARestart()
@@ -110,7 +99,7 @@ namespace PelvoLin.Tests
         public async Task J7_TheOnboardingPromptOpensTheDisabilityFormWhoseDetailsTheServerKeeps()
         {
             var phone = await TestPhone.Start();
-            await Api("/auth/register", "j7@example.com", "longpass1");
+            await TestPhone.Api("/auth/register", "j7@example.com", "longpass1");
             Assert.Contains("Find accessible places, offers and news near you.", await phone.Run(LogIn("j7@example.com", "longpass1")));
             Assert.Contains("[Alert] Please select at least one type of disability.", await phone.Run("tap Continue", "tap Next"));
             var screen = await phone.Run("check Visual", "tap Next", "tap Select country", "tap Greece", "tap Confirm", "tap Next", "date Date 1990-05-01", "tap Confirm");
@@ -138,13 +127,13 @@ namespace PelvoLin.Tests
         public async Task J29_ChangePasswordRefusesAWrongCurrentOneAndTheNewOneThenSignsIn()
         {
             var phone = await TestPhone.Start();
-            await Api("/auth/register", "j29@example.com", "longpass1");
+            await TestPhone.Api("/auth/register", "j29@example.com", "longpass1");
             await phone.Run(LogIn("j29@example.com", "longpass1"));
             var screen = await phone.Run("tap More", "tap Change your password", "type Current password wrongpass", "type New password newpass123", "type Confirm new password newpass123", "tap Change password");
             Assert.Contains("Password not changed", screen);
             screen = await phone.Run("tap OK", "type Current password longpass1", "type New password newpass123", "type Confirm new password newpass123", "tap Change password");
             Assert.Contains("Password changed", screen);
-            Assert.DoesNotContain("Wrong e-mail", await Api("/auth/login", "j29@example.com", "newpass123"));
+            Assert.DoesNotContain("Wrong e-mail", await TestPhone.Api("/auth/login", "j29@example.com", "newpass123"));
             phone.Stop();
         }
 
@@ -152,11 +141,11 @@ namespace PelvoLin.Tests
         public async Task J30_DeleteAccountAfterTheConfirmEndsOnLandingAndTheAccountNoLongerSignsIn()
         {
             var phone = await TestPhone.Start();
-            await Api("/auth/register", "j30@example.com", "longpass1");
+            await TestPhone.Api("/auth/register", "j30@example.com", "longpass1");
             await phone.Run(LogIn("j30@example.com", "longpass1"));
             Assert.Contains("== DashboardPage ==", await phone.Run("tap More", "tap Delete account", "answer Cancel"));
             Assert.Contains("== LandingPage ==", await phone.Run("tap Delete account", "answer Confirm"));
-            Assert.Contains("Wrong e-mail or password.", await Api("/auth/login", "j30@example.com", "longpass1"));
+            Assert.Contains("Wrong e-mail or password.", await TestPhone.Api("/auth/login", "j30@example.com", "longpass1"));
             phone.Stop();
         }
 

@@ -1,12 +1,9 @@
 using System;
 using System.IO;
-using System.Net.Http;
-using System.Net.Http.Json;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using FFImageLoading.Forms;
-using PelvoLin.Api.Dto.Auth;
 using PhoneHost;
 using Xamarin.Forms;
 using Xunit;
@@ -82,9 +79,7 @@ namespace PelvoLin.Tests
         public async Task J21_ApplyWithoutAFileIsRefusedThenTheRequestReachesTheServerAndTheTabShowsInProgress()
         {
             var email = $"apply.{Guid.NewGuid():N}@example.com";
-            var registered = await new HttpClient().PostAsJsonAsync(Environment.GetEnvironmentVariable("PELVOLIN_API_URL") + "/auth/register",
-                new RegisterUserDto("Eleni", "Charalambous", email, "secret123", "secret123", null));
-            Assert.True(registered.IsSuccessStatusCode);
+            Assert.Contains("access_token", await TestPhone.Api("/auth/register", email, "secret123", "Eleni", "Charalambous"));
             var phone = await SignedIn(email, "secret123");
             var screen = await phone.Run("tap AbleCard");
             Assert.Contains("Apply for your AbleCard", screen);

@@ -1,7 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
+using System.Net.Http.Json;
 using System.Threading.Tasks;
+using PelvoLin.Api.Dto.Auth;
 
 namespace PelvoLin.Tests
 {
@@ -36,6 +39,17 @@ namespace PelvoLin.Tests
                 DataHome = Directory.CreateTempSubdirectory("pelvolin").FullName;
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataHome);
             return PhoneHost.Phone.Start();
+        }
+
+        /// <summary>
+        /// The server's answer to a call on its main API: registering a user to start from, or checking a sign-in.
+        /// </summary>
+        public static async Task<string> Api(string route, string email, string password, string name = "Test", string surname = "User")
+        {
+            using var http = new HttpClient();
+            var body = new RegisterUserDto(name, surname, email, password, password, null);
+            var response = await http.PostAsJsonAsync(ServerUrl.Value + "/api" + route, body);
+            return await response.Content.ReadAsStringAsync();
         }
 
         /// <summary>
