@@ -18,9 +18,6 @@ namespace FFImageLoading.Forms
         public static readonly BindableProperty DownsampleWidthProperty =
             BindableProperty.Create(nameof(DownsampleWidth), typeof(double), typeof(CachedImage), 0d);
 
-        public static readonly BindableProperty DownsampleHeightProperty =
-            BindableProperty.Create(nameof(DownsampleHeight), typeof(double), typeof(CachedImage), 0d);
-
         public static readonly BindableProperty DownsampleToViewSizeProperty =
             BindableProperty.Create(nameof(DownsampleToViewSize), typeof(bool), typeof(CachedImage), false);
 
@@ -47,12 +44,6 @@ namespace FFImageLoading.Forms
         {
             get => (double)GetValue(DownsampleWidthProperty);
             set => SetValue(DownsampleWidthProperty, value);
-        }
-
-        public double DownsampleHeight
-        {
-            get => (double)GetValue(DownsampleHeightProperty);
-            set => SetValue(DownsampleHeightProperty, value);
         }
 
         public bool DownsampleToViewSize

@@ -16,11 +16,9 @@ namespace MvvmCross
     {
         T Resolve<T>() where T : class;
         object Resolve(Type type);
-        bool CanResolve<T>();
         bool CanResolve(Type type);
         void RegisterSingleton<TInterface>(TInterface instance);
         void LazyConstructAndRegisterSingleton<TInterface, TType>() where TType : class, TInterface;
-        void RegisterType<TInterface, TType>() where TType : class, TInterface;
         object IoCConstruct(Type type);
         T IoCConstruct<T>();
     }
@@ -41,11 +39,6 @@ namespace MvvmCross
             Register(typeof(TInterface), () => lazy.Value);
         }
 
-        public void RegisterType<TInterface, TType>() where TType : class, TInterface
-        {
-            Register(typeof(TInterface), () => IoCConstruct(typeof(TType)));
-        }
-
         public T Resolve<T>() where T : class
         {
             return (T)Resolve(typeof(T));
@@ -62,11 +55,6 @@ namespace MvvmCross
                 }
             }
             return factory();
-        }
-
-        public bool CanResolve<T>()
-        {
-            return CanResolve(typeof(T));
         }
 
         public bool CanResolve(Type type)

@@ -49,6 +49,12 @@ namespace PhoneHost
                     Console.WriteLine("> " + line);
                 if (line == "quit")
                     break;
+                if (line == "restart")
+                {
+                    // The app closes and starts again on the same data folder; the server keeps running.
+                    Console.Write((phone = await Phone.Start()).Screen());
+                    continue;
+                }
                 Output.Take();
                 Console.Write(await phone.Run(line));
             }

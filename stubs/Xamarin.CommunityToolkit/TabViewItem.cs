@@ -1,5 +1,4 @@
-// Stand-in for Xamarin.CommunityToolkit: one tab; it holds its text, badge and colours and works out the colour it shows.
-using Xamarin.CommunityToolkit.Extensions;
+// Stand-in for Xamarin.CommunityToolkit: one tab; it holds the font and colours its style sets.
 using Xamarin.CommunityToolkit.UI.Views.Options;
 using Xamarin.Forms;
 
@@ -7,40 +6,14 @@ namespace Xamarin.CommunityToolkit.UI.Views
 {
     public class TabViewItem : TemplatedView
     {
-        public static readonly BindableProperty TextProperty =
-            BindableProperty.Create(nameof(Text), typeof(string), typeof(TabViewItem), default(string));
-
-        public static readonly BindableProperty BadgeTextProperty =
-            BindableProperty.Create(nameof(BadgeText), typeof(string), typeof(TabViewItem), default(string));
-
         public static readonly BindableProperty FontSizeProperty =
             BindableProperty.Create(nameof(FontSize), typeof(double), typeof(TabViewItem), TabViewDefaults.FontSize);
 
         public static readonly BindableProperty TextColorProperty =
-            BindableProperty.Create(nameof(TextColor), typeof(Color), typeof(TabViewItem), Color.Default, propertyChanged: OnColorChanged);
+            BindableProperty.Create(nameof(TextColor), typeof(Color), typeof(TabViewItem), Color.Default);
 
         public static readonly BindableProperty TextColorSelectedProperty =
-            BindableProperty.Create(nameof(TextColorSelected), typeof(Color), typeof(TabViewItem), Color.Default, propertyChanged: OnColorChanged);
-
-        public static readonly BindableProperty IsSelectedProperty =
-            BindableProperty.Create(nameof(IsSelected), typeof(bool), typeof(TabViewItem), false, propertyChanged: OnColorChanged);
-
-        private static readonly BindablePropertyKey CurrentTextColorPropertyKey =
-            BindableProperty.CreateReadOnly(nameof(CurrentTextColor), typeof(Color), typeof(TabViewItem), Color.Default);
-
-        public static readonly BindableProperty CurrentTextColorProperty = CurrentTextColorPropertyKey.BindableProperty;
-
-        public string Text
-        {
-            get => (string)GetValue(TextProperty);
-            set => SetValue(TextProperty, value);
-        }
-
-        public string BadgeText
-        {
-            get => (string)GetValue(BadgeTextProperty);
-            set => SetValue(BadgeTextProperty, value);
-        }
+            BindableProperty.Create(nameof(TextColorSelected), typeof(Color), typeof(TabViewItem), Color.Default);
 
         public double FontSize
         {
@@ -58,20 +31,6 @@ namespace Xamarin.CommunityToolkit.UI.Views
         {
             get => (Color)GetValue(TextColorSelectedProperty);
             set => SetValue(TextColorSelectedProperty, value);
-        }
-
-        public bool IsSelected
-        {
-            get => (bool)GetValue(IsSelectedProperty);
-            set => SetValue(IsSelectedProperty, value);
-        }
-
-        public Color CurrentTextColor => (Color)GetValue(CurrentTextColorProperty);
-
-        private static void OnColorChanged(BindableObject bindable, object oldValue, object newValue)
-        {
-            var item = (TabViewItem)bindable;
-            item.SetValue(CurrentTextColorPropertyKey, item.ColorFor(item.IsSelected));
         }
     }
 }

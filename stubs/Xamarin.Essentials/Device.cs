@@ -25,8 +25,8 @@ namespace Xamarin.Essentials
 
     public static class Geolocation
     {
-        // HOOK: where the phone is; null means no fix.
-        public static Location HostLocation { get; set; }
+        // HOOK: where the phone is (location services on, a last fix in central Nicosia); null means no fix.
+        public static Location HostLocation { get; set; } = new Location { Latitude = 35.1725, Longitude = 33.3617 };
 
         public static Task<Location> GetLastKnownLocationAsync()
         {
@@ -63,21 +63,19 @@ namespace Xamarin.Essentials
 
     public struct DisplayInfo
     {
-        public DisplayInfo(double width, double height, double density)
+        public DisplayInfo(double width, double height)
         {
             Width = width;
             Height = height;
-            Density = density;
         }
 
         public double Width { get; }
         public double Height { get; }
-        public double Density { get; }
     }
 
     public static class DeviceDisplay
     {
         // A 360x640 phone at density 2, in pixels.
-        public static DisplayInfo MainDisplayInfo => new DisplayInfo(720, 1280, 2);
+        public static DisplayInfo MainDisplayInfo => new DisplayInfo(720, 1280);
     }
 }

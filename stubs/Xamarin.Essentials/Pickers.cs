@@ -11,27 +11,10 @@ namespace Xamarin.Essentials
         {
             FullPath = fullPath;
             FileName = Path.GetFileName(fullPath);
-            switch (Path.GetExtension(fullPath).ToLowerInvariant())
-            {
-                case ".png":
-                    ContentType = "image/png";
-                    break;
-                case ".jpg":
-                case ".jpeg":
-                    ContentType = "image/jpeg";
-                    break;
-                case ".pdf":
-                    ContentType = "application/pdf";
-                    break;
-                default:
-                    ContentType = "application/octet-stream";
-                    break;
-            }
         }
 
         public string FullPath { get; }
         public string FileName { get; }
-        public string ContentType { get; }
 
         public Task<Stream> OpenReadAsync()
         {

@@ -33,11 +33,6 @@ namespace Xamarin.Forms.GoogleMaps
 
         public double Kilometers => Meters / 1000;
 
-        public static Distance FromMeters(double meters)
-        {
-            return new Distance(meters);
-        }
-
         public static Distance FromKilometers(double kilometers)
         {
             return new Distance(kilometers * 1000);
@@ -61,17 +56,6 @@ namespace Xamarin.Forms.GoogleMaps
         public double LatitudeDegrees { get; }
 
         public double LongitudeDegrees { get; }
-
-        // Half the shorter side of the region.
-        public Distance Radius
-        {
-            get
-            {
-                var height = LatitudeDegrees * KilometersPerDegree;
-                var width = LongitudeDegrees * KilometersPerDegree * Math.Cos(Center.Latitude * Math.PI / 180);
-                return Distance.FromKilometers(Math.Min(height, width) / 2);
-            }
-        }
 
         public static MapSpan FromCenterAndRadius(Position center, Distance radius)
         {

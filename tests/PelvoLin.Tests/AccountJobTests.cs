@@ -102,7 +102,10 @@ namespace PelvoLin.Tests
             await TestPhone.Api("/auth/register", "j7@example.com", "longpass1");
             Assert.Contains("Find accessible places, offers and news near you.", await phone.Run(LogIn("j7@example.com", "longpass1")));
             Assert.Contains("[Alert] Please select at least one type of disability.", await phone.Run("tap Continue", "tap Next"));
-            var screen = await phone.Run("check Visual", "tap Next", "tap Select country", "tap Greece", "tap Confirm", "tap Next", "date Date 1990-05-01", "tap Confirm");
+            var screen = await phone.Run("check Visual", "tap Next", "tap Select country", "tap Greece", "tap Confirm", "tap Next", "date Date 2030-01-01", "tap Confirm");
+            Assert.Contains("[Alert] Please enter a valid date of birth.", screen);
+            Assert.Contains("== DissabilityInformationPage ==", screen);
+            screen = await phone.Run("date Date 1990-05-01", "tap Confirm");
             Assert.Contains("== DashboardPage ==", screen);
             Assert.DoesNotContain("Find accessible places", screen);
 

@@ -107,8 +107,10 @@ namespace PelvoLin.Tests
         public async Task J9_TheFilterPanelShowsOnlyMatchingPinsClosesWithoutSavingAndClearsAll()
         {
             var phone = await SignedIn();
-            await phone.Run("tap {Filter}", "wait 1", "check Parking", "tap {Close}");
-            Assert.Contains("[ ] Parking", await phone.Run("tap {Filter}"));
+            await phone.Run("tap {Filter}", "wait 1", "check Parking", "check Only BuyWay offers", "tap {Close}");
+            var panel = await phone.Run("tap {Filter}");
+            Assert.Contains("[ ] Parking", panel);
+            Assert.Contains("[ ] Only BuyWay offers", panel);
 
             var screen = await phone.Run("check Parking", "tap Show results");
             Assert.Contains("pin #ab-6", screen);

@@ -462,11 +462,16 @@ namespace PelvoLin.Core.ViewModels
         }
 
         /// <summary>
-        /// Checked disabilities become the id list. A missing country is sent as 0. The page closes
-        /// after the call returns.
+        /// The current step is validated first. Checked disabilities become the id list. A missing
+        /// country is sent as 0. The page closes after the call returns.
         /// </summary>
         private async void HandleConfirmation()
         {
+            if (!IsInputValid())
+            {
+                return;
+            }
+
             await TryDataProcessing(x => x.UpdateUserDetails(DissabilityInformation.CityId,
                 DissabilityInformation.CountryId.GetValueOrDefault(), 
                 DissabilityInformation.DateOfBirth, 

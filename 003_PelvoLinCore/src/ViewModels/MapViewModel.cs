@@ -27,6 +27,7 @@ namespace PelvoLin.Core.ViewModels
     {
         private bool _showFilters;
         private bool _onlyBuyway;
+        private bool _selectedOnlyBuyway;
         private bool _isInfoWindowVisible = false;
         private bool _showBanner = true;
 
@@ -823,6 +824,7 @@ namespace PelvoLin.Core.ViewModels
             // Snapshot ids include the "All" entry (Id 0), so its checked state is restored too.
             _facilities.Where(x => x.IsSelected).ToList().ForEach(x => { _selectedFacilityIds.Add(x.Id); });
             Categories.Where(x => x.IsSelected).ToList().ForEach(x => { _selectedCategories.Add(x.Id); });
+            _selectedOnlyBuyway = OnlyBuyway;
         }
 
         /// <summary>
@@ -880,6 +882,7 @@ namespace PelvoLin.Core.ViewModels
                 cat.IsSelected = _selectedCategories.Contains(cat.Id);
             }
 
+            OnlyBuyway = _selectedOnlyBuyway;
             TriggerVisibility();
         }
 

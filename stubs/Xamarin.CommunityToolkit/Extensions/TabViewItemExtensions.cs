@@ -1,15 +1,7 @@
-// Stand-in for Xamarin.CommunityToolkit: helpers on tab items.
-using Xamarin.CommunityToolkit.UI.Views;
-using Xamarin.Forms;
-
+// Stand-in for Xamarin.CommunityToolkit: the extensions namespace that IxsavioBanner's using line names; the app calls none of them.
 namespace Xamarin.CommunityToolkit.Extensions
 {
     public static class TabViewItemExtensions
     {
-        // The text colour a tab shows: the selected colour when selected and set, else its normal colour.
-        public static Color ColorFor(this TabViewItem item, bool selected)
-        {
-            return selected && item.TextColorSelected != Color.Default ? item.TextColorSelected : item.TextColor;
-        }
     }
 }
