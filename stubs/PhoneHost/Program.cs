@@ -119,11 +119,6 @@ namespace PhoneHost
         {
             command = command.Trim();
             var verb = command.Split(' ')[0].ToLowerInvariant();
-            if (verb == "quit")
-            {
-                Stop();
-                return "";
-            }
             if (verb == "wait")
             {
                 if (!double.TryParse(command.Substring(4).Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out var seconds))
