@@ -17,7 +17,9 @@ namespace PelvoLin.Tests
             var screen = await phone.Run("tap Language", "tap English");
             Assert.Contains("- Ελληνικά", screen);
             Assert.Contains("- English", screen);
-            Assert.Contains("Η γλώσσα ενημερώθηκε", await phone.Run("tap Ελληνικά", "tap Confirm", "tap Update"));
+            // Leaving the list without a choice keeps the language shown.
+            Assert.Contains("Language updated", await phone.Run("back", "tap Update"));
+            Assert.Contains("Η γλώσσα ενημερώθηκε", await phone.Run("tap OK", "tap Language", "tap English", "tap Ελληνικά", "tap Confirm", "tap Update"));
 
             phone = await TestPhone.Start();
             await phone.Run(LogIn());
@@ -47,6 +49,8 @@ namespace PelvoLin.Tests
             screen = await phone.Run("check I accept the Terms and Conditions", "check I agree to the processing of my personal data", "tap Create account");
             Assert.Contains("[Alert] Your password must be at least 8 characters long.", screen);
             screen = await phone.Run("type Enter your password longpass1", "type Confirm your password longpass1", "tap Create account");
+            Assert.Contains("[Alert] Please fill in all fields.", screen);
+            screen = await phone.Run("type Enter your first name Jo", "type Enter your last name Three", "tap Create account");
             Assert.Contains("[Alert] Your account has been created.", screen);
             Assert.Contains("== DashboardPage ==", screen);
             phone.Stop();
@@ -59,6 +63,8 @@ namespace PelvoLin.Tests
             var phone = await TestPhone.Start();
             Assert.DoesNotContain("Apple", phone.Screen());
             Assert.Contains("[Alert] Error: The user canceled the sign-in.", await phone.Run("tap Continue with Google"));
+            // Offline the email check fails: no registration is offered.
+            Assert.Contains("== LandingPage ==", await phone.Run("offline on", "account j4@example.com Gina Green gid-40000001", "tap Continue with Google", "offline off"));
             var screen = await phone.Run("account card.holder@example.com Maria Georgiou fb-40000002", "tap Continue with Facebook");
             Assert.Contains("[Alert] This email is already registered. Please log in with your email and password.", screen);
 
@@ -101,8 +107,15 @@ namespace PelvoLin.Tests
             var phone = await TestPhone.Start();
             await TestPhone.Api("/auth/register", "j7@example.com", "longpass1");
             Assert.Contains("Find accessible places, offers and news near you.", await phone.Run(LogIn("j7@example.com", "longpass1")));
+            // Offline the disabilities don't load; Next still asks for one.
+            Assert.Contains("[Alert] Please select at least one type of disability.", await phone.Run("offline on", "tap Continue", "tap Next"));
+            await phone.Run("back", "offline off");
+            phone = await TestPhone.Start(keepData: true);
             Assert.Contains("[Alert] Please select at least one type of disability.", await phone.Run("tap Continue", "tap Next"));
-            var screen = await phone.Run("check Visual", "tap Next", "tap Select country", "tap Greece", "tap Confirm", "tap Next", "date Date 2030-01-01", "tap Confirm");
+            // Leaving the country or city list without a choice is no failure.
+            Assert.DoesNotContain("[Crash]", await phone.Run("check Visual", "tap Next", "tap Select country", "back"));
+            Assert.DoesNotContain("[Crash]", await phone.Run("tap Select country", "tap Cyprus", "tap Confirm", "tap Next", "tap Select city", "back"));
+            var screen = await phone.Run("tap Select city", "tap Nicosia", "tap Confirm", "tap Next", "date Date 2030-01-01", "tap Confirm");
             Assert.Contains("[Alert] Please enter a valid date of birth.", screen);
             Assert.Contains("== DissabilityInformationPage ==", screen);
             screen = await phone.Run("date Date 1990-05-01", "tap Confirm");
@@ -111,6 +124,13 @@ namespace PelvoLin.Tests
 
             phone = await TestPhone.Start(keepData: true);
             Assert.DoesNotContain("Find accessible places", phone.Screen());
+
+            // A date of birth left as shown (today) is the one the server keeps.
+            await TestPhone.Api("/auth/register", "j7b@example.com", "longpass1");
+            phone = await TestPhone.Start();
+            await phone.Run(LogIn("j7b@example.com", "longpass1"));
+            await phone.Run("tap Continue", "check Visual", "tap Next", "tap Select country", "tap Greece", "tap Confirm", "tap Next", "tap Confirm");
+            Assert.Equal(DateTime.Now.Year, TestPhone.Data.Users["j7b@example.com"].DateOfBirth.Year);
             phone.Stop();
         }
 
@@ -147,6 +167,7 @@ namespace PelvoLin.Tests
             await TestPhone.Api("/auth/register", "j30@example.com", "longpass1");
             await phone.Run(LogIn("j30@example.com", "longpass1"));
             Assert.Contains("== DashboardPage ==", await phone.Run("tap More", "tap Delete account", "answer Cancel"));
+            Assert.Contains("== DashboardPage ==", await phone.Run("offline on", "tap Delete account", "answer Confirm", "offline off"));
             Assert.Contains("== LandingPage ==", await phone.Run("tap Delete account", "answer Confirm"));
             Assert.Contains("Wrong e-mail or password.", await TestPhone.Api("/auth/login", "j30@example.com", "longpass1"));
             phone.Stop();

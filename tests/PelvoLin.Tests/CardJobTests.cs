@@ -72,6 +72,16 @@ namespace PelvoLin.Tests
             Assert.StartsWith("[Navigation] AbleCardOfferPage", screen);
             Assert.Contains("Free dessert with a main course", screen);
             Assert.Contains("Food & drink", screen);
+
+            // A vendor whose category is not among the shop categories still opens.
+            var vendors = TestPhone.Data.Seed.Vendors;
+            lock (TestPhone.Data)
+                vendors.Add(new PelvoLin.Api.Dto.AbleCard.ParticipatingVendorDto { Name = "Corner Bakery", CityId = 1, CategoryId = 99, VendorPhoto = TestPhone.Data.Seed.PlaceholderPng });
+            phone = await SignedIn();
+            screen = await phone.Run("tap AbleCard", "tap DorvaTec discounts", "wait 1", "tap Corner Bakery");
+            lock (TestPhone.Data)
+                vendors.RemoveAt(vendors.Count - 1);
+            Assert.StartsWith("[Navigation] AbleCardOfferPage", screen);
             phone.Stop();
         }
 

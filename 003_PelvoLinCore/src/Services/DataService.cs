@@ -140,6 +140,7 @@ namespace PelvoLin.Core.Services
 
             if (result?.Data is not null)
             {
+                succeeded = true;
                 // Any status string other than the three handled here leaves the result as
                 // NotRegistered.
                 switch (result.Data)
@@ -672,7 +673,7 @@ namespace PelvoLin.Core.Services
             {
                 DateTimeAdded = x.Date.DateTime,
                 Title = Encoding.UTF8.GetString(Encoding.Convert(Encoding.Unicode, Encoding.UTF8, Encoding.Unicode.GetBytes(x.Title.Rendered))),
-                FeaturedImageUri = x?.Embed?.WpFeaturedmedia[0]?.MediaDetails?.File,
+                FeaturedImageUri = x?.Embed?.WpFeaturedmedia?.FirstOrDefault()?.MediaDetails?.File,
                 HTMLContent = x.Content.Rendered
             });
 

@@ -31,8 +31,8 @@ namespace PelvoLin.Core.Services
 
         public T Clone<T>(T source)
         {
-            // This maps T to T, which has no map registered in SetupMappings.
-            return Map<T>(source);
+            // SetupMappings registers no T-to-T map, so the copy uses one made for T.
+            return new Mapper(new MapperConfiguration(cfg => cfg.CreateMap<T, T>())).Map<T>(source);
         }
         
         private void SetupMappings(IMapperConfigurationExpression cfg)

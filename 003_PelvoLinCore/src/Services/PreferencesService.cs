@@ -3,6 +3,7 @@ using PelvoLin.Core.Enums;
 using PelvoLin.Core.Persistence;
 using PelvoLin.Core.Services.Interfaces;
 using System;
+using System.Globalization;
 using System.Text.Json;
 
 namespace PelvoLin.Core.Services
@@ -38,9 +39,8 @@ namespace PelvoLin.Core.Services
 
         public void SetLocalShopPinsLastUpdated(DateTime time)
         {
-            // Stored in the current culture's format. Parsing it under a different culture can
-            // fail or give a different date.
-            _persistence.SetValue(PersistenceKeys.SetLocalShopPinsLastUpdated, time.ToString());
+            // Stored in the invariant format, so a change of app language reads it back unchanged.
+            _persistence.SetValue(PersistenceKeys.SetLocalShopPinsLastUpdated, time.ToString(CultureInfo.InvariantCulture));
         }
 
         public DateTime? GetLocalShopPinsLastUpdated()
@@ -51,7 +51,7 @@ namespace PelvoLin.Core.Services
                 return null;
 
             // A failed parse returns DateTime.MinValue instead of null.
-            DateTime.TryParse(dateTimeString, out var parsedDate);
+            DateTime.TryParse(dateTimeString, CultureInfo.InvariantCulture, DateTimeStyles.None, out var parsedDate);
 
             return parsedDate;
         }

@@ -249,7 +249,7 @@ namespace PelvoLin.Core.ViewModels
 
         async void HandleGoToOfferInfo(AbleCardDetailsItemViewModel model)
         {
-            var category = Categories.Where(x => x.Id == model.CategoryId).First();
+            var category = Categories.Where(x => x.Id == model.CategoryId).FirstOrDefault();
             var data = new AbleCardOfferItemViewModel
             {
                 Name = model.Name,
@@ -263,8 +263,8 @@ namespace PelvoLin.Core.ViewModels
                 IsBuyWay = model.IsBuyWay,
                 Command = GoToOfferInfo,
                 OfferTypeImage = model.IsBuyWay ? "resource://PelvoLin.UI.Assets.offers_buyway.png" : "resource://PelvoLin.UI.Assets.Svgs.offers_dorvatec.svg",
-                CategoryName = category.Name,
-                CategoryImageBase64 = category.Image
+                CategoryName = category?.Name,
+                CategoryImageBase64 = category?.Image
             };
             await Navigation.Navigate<AbleCardOfferViewModel, AbleCardOfferItemViewModel>(data);
         }

@@ -330,36 +330,38 @@ namespace PelvoLin.Core.ViewModels
         private async void HandleGoUploadEvidence()
         {
             FileResult file = null;
-            if (Device.RuntimePlatform == Device.Android)
+            // A picker that fails (e.g. no photo permission) shows the same alert as a file that
+            // can't be read.
+            try
             {
-                file = await MediaPicker.PickPhotoAsync();
-            }
-            else
-            {
-                var options = new string[]
-                {
-                    "Galery", "Files"
-                };
-                string action = await UserDialog.ActionSheetAsync(Res.PleaseSelectFileText,
-                    Res.CloseText, null, null, options);
-                // Matches the literal option text, so renaming an option in the array above must
-                // be done here as well.
-                if (action == "Galery")
+                if (Device.RuntimePlatform == Device.Android)
                 {
                     file = await MediaPicker.PickPhotoAsync();
                 }
-                else if (action == "Files")
+                else
                 {
-                    file = await PickFile();
+                    var options = new string[]
+                    {
+                        "Galery", "Files"
+                    };
+                    string action = await UserDialog.ActionSheetAsync(Res.PleaseSelectFileText,
+                        Res.CloseText, null, null, options);
+                    // Matches the literal option text, so renaming an option in the array above must
+                    // be done here as well.
+                    if (action == "Galery")
+                    {
+                        file = await MediaPicker.PickPhotoAsync();
+                    }
+                    else if (action == "Files")
+                    {
+                        file = await PickFile();
+                    }
                 }
-            }
-            
-            // A cancelled picker leaves file null, which keeps the previous attachment unchanged.
-            try
-            {
+
+                // A cancelled picker leaves file null, which keeps the previous attachment unchanged.
                 if (file != null)
                 {
-                    var stream = await file.OpenReadAsync();
+                    using var stream = await file.OpenReadAsync();
                     // Any failure while opening or reading the file shows one alert and keeps the
                     // earlier attachment.
                     var res = await convertFileToBase64(stream);

@@ -331,6 +331,8 @@ namespace PelvoLin.Core.ViewModels
             });
             GoPreviousStep = new MvxCommand(HandlePreviousStep);
             GoConfirm = new MvxCommand(HandleConfirmation);
+            // The date shown before the picker is touched is the one sent.
+            HandleDateOfBirth();
             // Loads in the background. Dissabilities stays null until the request succeeds, and
             // stays null if it fails.
             LoadDissabilities();
@@ -410,7 +412,10 @@ namespace PelvoLin.Core.ViewModels
                 }
             };
             var result = await Navigation.Navigate<CommonSelectableListViewModel, CommonCollectionSelectionViewModelParam, CommonSelectableListItemViewModel>(param);
-            
+            if (result == null)
+            {
+                return;
+            }
                 // The stored Id and the displayed name both come from the chosen item.
                 // SelectedCountry is what the Cyprus checks compare against.
                 DissabilityInformation.CountryId = result.Id;
@@ -452,6 +457,10 @@ namespace PelvoLin.Core.ViewModels
                 }
             };
             var result = await Navigation.Navigate<CommonSelectableListViewModel, CommonCollectionSelectionViewModelParam, CommonSelectableListItemViewModel>(param);
+            if (result == null)
+            {
+                return;
+            }
             DissabilityInformation.CityId = result.Id;
             SelectedCity = result.Name;
         }
@@ -491,11 +500,11 @@ namespace PelvoLin.Core.ViewModels
             {
                 previous = 2;
             }
-            // On the first step, Back leaves the page. The call below then targets the same step,
-            // so CurrentStep is unchanged.
+            // On the first step, Back leaves the page without validating it.
             if (CurrentStep == DissabilityInformationSteps.Dissabilities)
             {
                 GoBack.Execute(null);
+                return;
             }
             HandleNextStep(CurrentStep == DissabilityInformationSteps.Dissabilities
                 ? DissabilityInformationSteps.Dissabilities
@@ -530,7 +539,7 @@ namespace PelvoLin.Core.ViewModels
         {
             if (CurrentStep == DissabilityInformationSteps.Dissabilities)
             {
-                if (Dissabilities.Where(x => x.IsChecked).Count() == 0)
+                if (Dissabilities == null || Dissabilities.Where(x => x.IsChecked).Count() == 0)
                 {
                     UserDialog.Alert(Res.DisabilitiesEmptySelectionErrorMessage);
                     return false;

@@ -281,10 +281,11 @@ namespace PelvoLin.Core.ViewModels
                 // The category filter runs locally against the last server result, and an item
                 // stays only if its CategoryName equals the Name of a selected category. If
                 // nothing is selected, or "All" is selected and no partner's category is named
-                // like it, the list ends up empty.
-                Partners =
-                    new ObservableCollection<CommonSelectableListItemViewModel>(PartnersOriginal.Where(x =>
-                        Categories.Where(y => y.IsSelected).Any(c => c.Name == x.CategoryName)));
+                // like it, the list ends up empty. Without a server result the list stays as it was.
+                if (PartnersOriginal != null)
+                    Partners =
+                        new ObservableCollection<CommonSelectableListItemViewModel>(PartnersOriginal.Where(x =>
+                            Categories.Where(y => y.IsSelected).Any(c => c.Name == x.CategoryName)));
             });
         }
 

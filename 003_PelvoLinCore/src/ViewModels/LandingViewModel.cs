@@ -196,9 +196,8 @@ namespace PelvoLin.Core.ViewModels
                     LastName = appleIdentity.Surname,
                     SocialMediaType = SocialMediaType.Apple
                 };
+                HandleSocialMediaNavigation(socialMedia);
             }
-
-            HandleSocialMediaNavigation(socialMedia);
         }
 
         private async void HandleLanguageSelection()
@@ -231,7 +230,7 @@ namespace PelvoLin.Core.ViewModels
         private async Task LoadFacebookData()
         {
             var response = await CrossFacebookClient.Current.RequestUserDataAsync(
-                new string[] { "id", "email" },
+                new string[] { "id", "email", "name" },
                 new string[] { }, FacebookPermissionType.Read);
 
             if (response?.Data == null)
@@ -301,7 +300,7 @@ namespace PelvoLin.Core.ViewModels
 
             MediaAuth?.Logout();
 
-            if (result != null)
+            if (result.Succeeded)
             {
                 if (result.Result == RegistrationStatus.NotRegistered)
                 {

@@ -95,16 +95,15 @@ namespace PelvoLin.Core.ViewModels
                 SelectedItem = new CommonSelectableListItemViewModel() { Id = SelectedLanguage?.Id ?? 0 },
             };
 
-            // The returned item replaces the selection, so it may become null if the list returns
-            // nothing.
-            SelectedLanguage = await Navigation.Navigate<CommonSelectableListViewModel, CommonCollectionSelectionViewModelParam, CommonSelectableListItemViewModel>(parameters);
+            // The returned item replaces the selection; leaving the list without a choice keeps it.
+            SelectedLanguage = await Navigation.Navigate<CommonSelectableListViewModel, CommonCollectionSelectionViewModelParam, CommonSelectableListItemViewModel>(parameters) ?? SelectedLanguage;
         }
 
         async void HandleLanguageConfirm()
         {
-            // Needs a selected language; SelectedLanguage can be null if the culture matched no
-            // entry and no choice was made.
-            Culture.SetupCulture(SelectedLanguage.Code);
+            // SelectedLanguage is null if the culture matched no entry and no choice was made; the
+            // setup then falls back to the device language.
+            Culture.SetupCulture(SelectedLanguage?.Code);
 
             //here we need to update as well the locale property on the identity class because the local property represents the current selected language by the user
             if (Identity?.Identity != null)

@@ -346,14 +346,14 @@ namespace PelvoLin.Core.ViewModels
         private async void HandleRegister()
         {
             bool HasValidInputs = false;
-            // The field check passes if any one field is non-blank, not all of them. It is also
-            // false whenever either consent box is unchecked.
+            // The field check passes only if every field is non-blank. It is also false whenever
+            // either consent box is unchecked.
             HasValidInputs =
                 (string.IsNullOrWhiteSpace(Email) == false
-                     || string.IsNullOrWhiteSpace(FirstName) == false
-                     || string.IsNullOrWhiteSpace(LastName) == false
-                     || string.IsNullOrWhiteSpace(Password) == false
-                     || string.IsNullOrWhiteSpace(ConfirmPassword) == false)
+                     && string.IsNullOrWhiteSpace(FirstName) == false
+                     && string.IsNullOrWhiteSpace(LastName) == false
+                     && string.IsNullOrWhiteSpace(Password) == false
+                     && string.IsNullOrWhiteSpace(ConfirmPassword) == false)
                     && IsTermsAggreed
                     && IsDataProcessingAggreed;
 

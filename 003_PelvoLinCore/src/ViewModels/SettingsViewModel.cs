@@ -186,11 +186,13 @@ namespace PelvoLin.Core.ViewModels
             var del = await UserDialog.ConfirmAsync(Res.DeleteAccountWarningDescription, Res.DeleteAccountWarningTitle, Res.ConfirmText, Res.AlertCancelWarningText);
             if (del)
             {
-                await TryDataProcessing(x => x.DeleteUser());
+                var result = await TryDataProcessing(x => x.DeleteUser());
+                if (result.Succeeded)
+                {
                     // The deletion event is logged before logout ends the session.
                     logFirebaseEvent(FirebaseEventStatus.FirebaseEventTypes.accountDelete);
                     await Logout();
-                
+                }
             }
         }
 

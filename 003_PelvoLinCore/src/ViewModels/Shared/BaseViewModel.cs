@@ -246,7 +246,7 @@ namespace PelvoLin.Core.ViewModels.Shared
 
                 return new DataProcessingResult<T>
                 {
-                    ErrorMessage = result.Result?.ErrorMessage,
+                    ErrorMessage = result.Result?.ErrorMessage ?? result.ErrorMessage,
                     Succeeded = result.Result?.Succeeded ?? false
                 };
             }
