@@ -119,6 +119,9 @@ namespace PelvoLin.Tests
 
             Assert.Contains("[ ] Parking", await phone.Run("tap {Filter}", "tap Clear all"));
             Assert.Contains("pin #ab-1", await phone.Run("tap Show results"));
+
+            await phone.Run("tap {Filter}", "check Accessible parking", "tap Show results", "tap {Filter}", "tap All", "tap {Close}");
+            Assert.Contains("[x] Accessible parking", await phone.Run("tap {Filter}"));
             phone.Stop();
         }
 

@@ -508,6 +508,7 @@ namespace PelvoLin.Core.ViewModels
             {
                 category.IsSelected = item.IsSelected;
             }
+            FilterViaCategory();
         }
     }
 }

@@ -132,8 +132,7 @@ namespace PelvoLin.UI.Pages.Controllers
 
         /// <summary>
         /// A tap flips IsSelected, and HandleCheckbox then sets Checkbox.IsChecked. That raises
-        /// CheckedChanged, so Checkbox_CheckedChanged runs too and Command can be executed twice
-        /// for one tap. Code that relies on a single run per tap must account for this.
+        /// CheckedChanged, which Checkbox_CheckedChanged ignores, so Command runs once per tap.
         /// </summary>
         private void TapGestureRecognizer_Tapped(object sender, EventArgs e)
         {
@@ -146,11 +145,15 @@ namespace PelvoLin.UI.Pages.Controllers
         }
 
         /// <summary>
-        /// This handler also fires when HandleCheckbox sets IsChecked from code. Writing e.Value
-        /// back then does nothing, because it equals the current IsSelected.
+        /// This handler also fires when HandleCheckbox sets IsChecked from code (a tap or a
+        /// binding). e.Value then equals the current IsSelected and the handler returns, so only a
+        /// check by the user runs Command.
         /// </summary>
         private void Checkbox_CheckedChanged(object sender, CheckedChangedEventArgs e)
         {
+            if (IsSelected == e.Value)
+                return;
+
             IsSelected = e.Value;
 
             if (Command != null)
