@@ -39,13 +39,14 @@ namespace PelvoLin.UI.Pages.Controllers
 
         /// <summary>
         /// The tap area gets a recognizer only when a command is set, because the change callback
-        /// does not run for the null default. Each later change adds another recognizer and leaves
-        /// the earlier ones attached, so every command set so far runs on a tap.
+        /// does not run for the null default. Each later change replaces it, so a tap runs only the
+        /// current command.
         /// </summary>
         public static readonly BindableProperty RightIconCommandProperty =
             BindableProperty.Create(nameof(RightIconCommand), typeof(ICommand), typeof(CustomNavigationBarController), null, BindingMode.OneWay, null, (bindable, value, newValue) =>
             {
                 var control = (CustomNavigationBarController)bindable;
+                control.RightIconTapArea.GestureRecognizers.Clear();
                 control.RightIconTapArea.GestureRecognizers.Add(new TapGestureRecognizer { Command = (ICommand)newValue });
             });
 
@@ -61,13 +62,14 @@ namespace PelvoLin.UI.Pages.Controllers
             });
 
         /// <summary>
-        /// Same rule as the right icon: each command change adds one more recognizer to the left
-        /// tap area, and none is ever removed.
+        /// Same rule as the right icon: each command change replaces the left tap area's
+        /// recognizer.
         /// </summary>
         public static readonly BindableProperty BackArrowCommandProperty =
             BindableProperty.Create(nameof(BackArrowCommand), typeof(ICommand), typeof(CustomNavigationBarController), null, BindingMode.OneWay, null, (bindable, value, newValue) =>
             {
                 var control = (CustomNavigationBarController)bindable;
+                control.LeftIconTapArea.GestureRecognizers.Clear();
                 control.LeftIconTapArea.GestureRecognizers.Add(new TapGestureRecognizer { Command = (ICommand)newValue });
             });
 
