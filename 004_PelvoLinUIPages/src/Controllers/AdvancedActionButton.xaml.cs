@@ -33,13 +33,14 @@ namespace PelvoLin.UI.Pages.Controllers
 
         /// <summary>
         /// The tap parameter is copied when Command is set, so a later CommandParameter change does
-        /// not reach the tap; set CommandParameter before Command. Each change of Command adds
-        /// another recognizer rather than replacing the earlier one.
+        /// not reach the tap; set CommandParameter before Command. Each change of Command replaces
+        /// the earlier recognizer.
         /// </summary>
         public static readonly BindableProperty CommandProperty =
             BindableProperty.Create("Command", typeof(ICommand), typeof(AdvancedActionButton), null, BindingMode.OneWay,
                 propertyChanged: (bindable, oldValue, newValue) =>
                 {
+                    (bindable as AdvancedActionButton).GestureRecognizers.Clear();
                     (bindable as AdvancedActionButton).GestureRecognizers.Add(new TapGestureRecognizer()
                     {
                         Command = (ICommand)newValue,
