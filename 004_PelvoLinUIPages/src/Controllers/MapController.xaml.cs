@@ -240,7 +240,7 @@ namespace PelvoLin.UI.Pages.Controllers
                 // save pins
                 _pins = pins;
 
-                if (map != null)
+                if (map != null && map.VisibleRegion != null && pins != null)
                 {
                     // Forces a full clear because the list itself has changed.
                     await LoadPinsAsync(_initMapCTS.Token, pins, map.VisibleRegion, true);
