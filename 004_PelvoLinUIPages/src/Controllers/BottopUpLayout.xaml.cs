@@ -164,10 +164,11 @@ namespace PelvoLin.UI.Pages.Controllers
                                    propertyChanged: (bindable, value, newValue) =>
                                    {
                                        var control = (BottopUpLayout)bindable;
-                                       // Each assignment adds another child and never removes the
-                                       // previous one, so setting LayoutContent twice stacks both
-                                       // layouts. A null value is also passed to Add.
-                                       control.LayoutContentContainer.Children.Add(newValue as Layout);
+                                       // Each assignment replaces the previous layout, and a null
+                                       // value leaves the container empty.
+                                       control.LayoutContentContainer.Children.Clear();
+                                       if (newValue != null)
+                                           control.LayoutContentContainer.Children.Add(newValue as Layout);
                                        // Starts the frame off-screen below so the IsVisible
                                        // handler can slide it up. It uses HeightRequest when one
                                        // is set, e.g. 300 gives a 300 offset. Otherwise it uses
