@@ -64,7 +64,7 @@ namespace PelvoLin.UI.Extensions
         public static System.IO.Stream GetResource(string resourceId)
         {
             var resourceFullName = GetFullResourceName(resourceId);
-            var fileImageSource = typeof(App).GetTypeInfo().Assembly.GetManifestResourceStream(resourceFullName);
+            var fileImageSource = typeof(App).GetTypeInfo().Assembly.GetManifestResourceStream("PelvoLin.UI." + resourceFullName);
             return fileImageSource;
         }
 
