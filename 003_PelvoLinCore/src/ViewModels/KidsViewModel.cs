@@ -509,6 +509,7 @@ namespace PelvoLin.Core.ViewModels
             {
                 category.IsSelected = item.IsSelected;
             }
+            FilterViaCategory();
         }
     }
 }
