@@ -506,9 +506,7 @@ namespace PelvoLin.Core.ViewModels
                 GoBack.Execute(null);
                 return;
             }
-            HandleNextStep(CurrentStep == DissabilityInformationSteps.Dissabilities
-                ? DissabilityInformationSteps.Dissabilities
-                : CurrentStep - previous);
+            HandleNextStep(CurrentStep - previous);
         }
 
         
